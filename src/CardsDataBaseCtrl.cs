@@ -27,16 +27,15 @@ public class CardsDataBaseCtrl : PRIDERELDataBase
     //---------------------------------------------------------
     public override string GetString( string p_stringID, string p_columnID )
     {
-        // Get the country/game version variant of the requested column
-        p_columnID = GameVersionSelector.ComputeDBLocalizedColumn(p_columnID);
-
-        // Retrieve the language variant of the requested column
+        // Retrieve the country variant of the requested column
         p_columnID = string.Format("{0}_{1}",
             p_columnID,
             S_Locate.Instance.CurrentCountry.Alpha2);
 
-        // The column name becomes "<variant>_<Alpha2>", so one card row holds a column for each
-        // version and country.
+        // Get the game version variant of the full column name, so "Nom_ES" becomes "Nom_ES-ca"
+        // for a Catalan game. One card row holds a column for each version and country.
+        p_columnID = GameVersionSelector.ComputeDBLocalizedColumn(p_columnID);
+
         TUp_CardsRow l_column = GetRow(p_stringID);
         if (l_column != null)
         {

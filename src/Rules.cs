@@ -28,10 +28,15 @@ public class Rules : MonoBehaviour {
 	void OnEnable()
 	{
 		InitToggleAndPanel();
+		S_Locate.Instance.OnCountryChangedDelegate += HandleOnCountryChanged;
 	}
 
 	void OnDisable()
 	{
+		if (S_Locate.Instance)
+		{
+			S_Locate.Instance.OnCountryChangedDelegate -= HandleOnCountryChanged;
+		}
 	}
 
 	void HandleOnCountryChanged(ISO3166Country p_country)

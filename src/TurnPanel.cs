@@ -42,8 +42,8 @@ public class TurnPanel : MonoBehaviour {
 		OnTimerUpdate(GameController.Instance.CurrentTimer);
 		OnCardChanged();
 
-		// Only round 1 in TimesUp mode shows the error button instead of pass.
-		if(GameController.Instance.m_GameMode == GameController.GameModeType.TimesUp && GameController.Instance.CurrentRound == 1)
+		// Only round 1 in Party mode shows the error button instead of pass.
+		if(GameController.Instance.m_GameMode == TimesUp.GameMode.Party && GameController.Instance.CurrentRound == 1)
 		{
 			SetErrorUI();
 		}

@@ -32,7 +32,7 @@ namespace SolraRix
             return null;
          }
 
-         string lValue = lRowGen.GetStringData(string.Format("_{0}", p_colID));
+         string lValue = lRowGen.GetStringData(p_colID);
 
          if (Debug.isDebugBuild) Trace.TLog(k_tag, "GetString [DB: '{0}' | Row: '{1}' | Col: '{2}']->'{3}'", p_g2uDB.GetType().ToString(), p_rowString, p_colID, lValue);
 
