@@ -120,9 +120,18 @@ public static class Program
 				yield return l_object;
 	}
 
+	static bool Hidden(GameObject p_object)
+	{
+		string l_show;
+		if (!Scene.k_overlays.TryGetValue(p_object, out l_show))
+			return false;
+		Animator l_animator = p_object.GetComponent<Animator>() ?? p_object.transform.parent.GetComponent<Animator>();
+		return l_animator.LastTrigger != l_show;
+	}
+
 	static IEnumerable<GameObject> Active(Transform p_transform)
 	{
-		if (!p_transform.gameObject.activeSelf)
+		if (!p_transform.gameObject.activeSelf || Hidden(p_transform.gameObject))
 			yield break;
 		yield return p_transform.gameObject;
 		for (int i = 0; i < p_transform.childCount; ++i)

@@ -19,12 +19,16 @@ public static class Scene
 		new[] { "NL", "nl" }, new[] { "ES", "es" }, new[] { "ES", "ca" }, new[] { "CA", "fr" },
 		new[] { "IT", "it" }, new[] { "CZ", "cs" }, new[] { "DE", "de" } };
 
+	/// <summary>Overlays that their Animator shows and hides: each is seen after its show trigger only.</summary>
+	public static readonly Dictionary<GameObject, string> k_overlays = new Dictionary<GameObject, string>();
+
 	static TMP_FontAsset m_font;
 	static Transform m_prefabs;
 
 	public static void Build(GameMode p_mode)
 	{
 		PlayerLoop.Reset();
+		k_overlays.Clear();
 		PlayerLoop.BeginScene();
 		m_font = Resources.Load<TMP_FontAsset>("Main");
 		m_prefabs = Make("Prefabs", null, false).transform;
@@ -96,14 +100,9 @@ public static class Scene
 
 		// Main menu
 		l_menu.gameObject.AddComponent<MainMenu>();
-		CountryChoicePanel l_countries = Make("CountryChoice", l_menu.transform).AddComponent<CountryChoicePanel>();
-		l_countries.m_FlagImage = Image("Flag", l_countries.transform);
-		List<CountryChoicePanel.CountryFlag> l_flags = new List<CountryChoicePanel.CountryFlag>();
-		foreach (string[] l_edition in k_editions)
-			l_flags.Add(new CountryChoicePanel.CountryFlag { CountryCode = l_edition[0], LanguageCode = l_edition[1], Flag = Picture("Flag_" + l_edition[0] + "-" + l_edition[1]) });
-		l_countries.m_CountryFlagArray = l_flags.ToArray();
-		Button("Previous", l_countries.transform, l_countries.OnPrevious);
-		Button("Next", l_countries.transform, l_countries.OnNext);
+		CountryChoice(l_menu.transform);
+		// The top bars of the store and the rules hold the country choice too
+		GameObject l_countryChoice = CountryChoice(m_prefabs).gameObject;
 		ScreenManager l_gameScreens = l_game.gameObject.AddComponent<ScreenManager>();
 		Animator l_teams = Panel("FormationEquipes", l_game.transform);
 		Button("Play", l_menu.transform, l_gc.ClickDown, () => l_screens.OpenPanel(l_game), () => l_gameScreens.OpenPanel(l_teams), l_gc.StartNewGame);
@@ -112,9 +111,7 @@ public static class Scene
 		Button("Share", l_menu.transform, l_fb.Share);
 
 		// Store, with its pop-up and the pack button prefab
-		GameObject l_storeTitle = Make("StoreTitle", m_prefabs);
-		Text("Title", l_storeTitle.transform, "Store");
-		TopBar("StoreTopBar", l_store.transform, false, true, l_storeTitle);
+		TopBar("StoreTopBar", l_store.transform, false, true, l_countryChoice);
 		Boutique l_boutique = l_store.gameObject.AddComponent<Boutique>();
 		GameObject l_storeContent = Make("Content", l_store.transform);
 		l_storeContent.AddComponent<AutoResetTopPosition>();
@@ -142,7 +139,7 @@ public static class Scene
 		l_boutique.m_PackButtonPrefab = l_packButton;
 
 		// Rules: one toggle and one page per round, the pages under their own screen manager
-		TopBar("RulesTopBar", l_rules.transform, false, true, null);
+		TopBar("RulesTopBar", l_rules.transform, false, true, l_countryChoice);
 		ToggleGroup l_toggleGroup = l_rules.gameObject.AddComponent<ToggleGroup>();
 		ScreenManager l_rulesScreens = l_rules.gameObject.AddComponent<ScreenManager>();
 		Rules l_rulesScript = l_rules.gameObject.AddComponent<Rules>();
@@ -270,9 +267,11 @@ public static class Scene
 		GameObject l_bioContent = Make("Content", l_bio.transform);
 		l_bioContent.AddComponent<SoftMaskScript>().CascadeToALLChildren = true;
 		l_bioScript.m_ContentTransform = l_bioContent.transform;
-		l_bioScript.m_CardTitle = Text("CardTitle", l_bio.transform);
-		l_bioScript.m_CardBio = Text("CardBio", l_bio.transform);
-		Button("CloseBio", l_bio.transform, l_gc.HideBiography);
+		GameObject l_bioDetail = Make("Detail", l_bio.transform);
+		k_overlays[l_bioDetail] = "ShowBio";
+		l_bioScript.m_CardTitle = Text("CardTitle", l_bioDetail.transform);
+		l_bioScript.m_CardBio = Text("CardBio", l_bioDetail.transform);
+		Button("CloseBio", l_bioDetail.transform, l_gc.HideBiography);
 		Button("Back", l_bio.transform, () => l_gameScreens.OpenPanel(l_roundEnd));
 		GameObject l_biography = Make("Biographie", m_prefabs);
 		Biographie l_biographyScript = l_biography.AddComponent<Biographie>();
@@ -283,6 +282,7 @@ public static class Scene
 		// The settings overlay and the top bar, over every game panel
 		TopBar("GameTopBar", l_game.transform, true, false, null);
 		GameObject l_settings = Make("Settings", l_game.transform);
+		k_overlays[l_settings] = "ShowSettings";
 		l_settings.AddComponent<Animator>();
 		l_settings.AddComponent<GameSettingsHandler>();
 		GamePanelSettings l_settingsButtons = l_settings.AddComponent<GamePanelSettings>();
@@ -293,6 +293,19 @@ public static class Scene
 		Button("Home", l_roundEndScript.m_EndGamePanel.transform, l_settingsButtons.QuitCurrentParty);
 
 		PlayerLoop.EndScene();
+	}
+
+	static CountryChoicePanel CountryChoice(Transform p_parent)
+	{
+		CountryChoicePanel l_countries = Make("CountryChoice", p_parent).AddComponent<CountryChoicePanel>();
+		l_countries.m_FlagImage = Image("Flag", l_countries.transform);
+		List<CountryChoicePanel.CountryFlag> l_flags = new List<CountryChoicePanel.CountryFlag>();
+		foreach (string[] l_edition in k_editions)
+			l_flags.Add(new CountryChoicePanel.CountryFlag { CountryCode = l_edition[0], LanguageCode = l_edition[1], Flag = Picture("Flag_" + l_edition[0] + "-" + l_edition[1]) });
+		l_countries.m_CountryFlagArray = l_flags.ToArray();
+		Button("Previous", l_countries.transform, l_countries.OnPrevious);
+		Button("Next", l_countries.transform, l_countries.OnNext);
+		return l_countries;
 	}
 
 	static GameObject Make(string p_name, Transform p_parent, bool p_active = true)
