@@ -119,12 +119,11 @@ namespace SolraRix
             {
                // Read data from file
                BinaryFormatter lFormater = new BinaryFormatter();
-               FileStream lReadFileStream = File.Open(lFilePath, FileMode.Open);
-
-               lValue = (T)lFormater.Deserialize(lReadFileStream);
-
-               // Close the read file stream
-               lReadFileStream.Close();
+               // The stream is closed even when the file can't be read, so it can be written again.
+               using (FileStream lReadFileStream = File.Open(lFilePath, FileMode.Open))
+               {
+                  lValue = (T)lFormater.Deserialize(lReadFileStream);
+               }
             }
             else if (Debug.isDebugBuild) Trace.TLogWarning(k_tag, "Unable to find the file : '{0}'.", lFilePath);
          }
