@@ -48,14 +48,12 @@ namespace UnityEngine
 		internal bool m_Awoken, m_Started, m_Running;
 
 		public void Invoke(string p_methodName, float p_time) { PlayerLoop.AddInvoke(this, p_methodName, p_time); }
-		public void CancelInvoke() { PlayerLoop.CancelInvokes(this, null); }
-		public void CancelInvoke(string p_methodName) { PlayerLoop.CancelInvokes(this, p_methodName); }
+		public void CancelInvoke() { PlayerLoop.CancelInvokes(this); }
 
 		/// Runs the routine at once up to its first yield; null resumes next frame, WaitForSeconds after
 		/// that much scaled time. Returns null (and logs) when the object is inactive, as Unity does.
 		public Coroutine StartCoroutine(IEnumerator p_routine) { return PlayerLoop.StartCoroutine(this, p_routine); }
 		public void StopCoroutine(Coroutine p_routine) { if (p_routine != null) p_routine.m_Done = true; }
-		public void StopAllCoroutines() { PlayerLoop.StopCoroutines(this); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -65,8 +63,6 @@ namespace UnityEngine
 
 		public Vector3 position;
 		public Quaternion rotation = Quaternion.identity;
-		public Vector3 localPosition;
-		public Vector3 localScale = new Vector3(1f, 1f, 1f);
 
 		public Transform parent { get { return m_Parent; } set { SetParent(value); } }
 
@@ -75,9 +71,7 @@ namespace UnityEngine
 		public void SetParent(Transform p_parent, bool p_worldPositionStays)
 		{
 			bool l_wasActive = gameObject.activeInHierarchy;
-			if (!ReferenceEquals(m_Parent, null)) m_Parent.m_Children.Remove(this);
-			m_Parent = p_parent;
-			if (!ReferenceEquals(p_parent, null)) p_parent.m_Children.Add(this);
+			SetParentSilently(p_parent);
 			if (l_wasActive != gameObject.activeInHierarchy) PlayerLoop.RefreshHierarchy(gameObject);
 		}
 
@@ -98,10 +92,8 @@ namespace UnityEngine
 
 	public class RectTransform : Transform
 	{
-		public Vector2 offsetMin;
 		public Vector2 offsetMax;
 		public Vector2 pivot = new Vector2(0.5f, 0.5f);
-		public Vector2 anchoredPosition;
 	}
 
 	public class ScriptableObject : Object
@@ -144,7 +136,6 @@ namespace UnityEngine
 			Console.WriteLine("[anim] " + name + ": Trigger " + LastTrigger);
 		}
 
-		public void SetTrigger(string p_name) { SetTrigger(StringToHash(p_name)); }
 
 		public void SetBool(int p_id, bool p_value)
 		{
@@ -152,10 +143,7 @@ namespace UnityEngine
 			Console.WriteLine("[anim] " + name + ": Bool " + NameOf(p_id) + "=" + (p_value ? "true" : "false"));
 		}
 
-		public void SetBool(string p_name, bool p_value) { SetBool(StringToHash(p_name), p_value); }
 
-		public bool GetBool(int p_id) { return m_Bools.TryGetValue(p_id, out bool l_v) && l_v; }
-		public bool GetBool(string p_name) { return GetBool(StringToHash(p_name)); }
 	}
 
 	/// Plays nothing: prints "[sound] <object> play|stop" and is playing until Stop.
@@ -192,12 +180,9 @@ namespace UnityEngine
 	{
 		readonly byte[] m_Bytes;
 
-		public TextAsset() : this(new byte[0]) { }
 		public TextAsset(byte[] p_bytes) { m_Bytes = p_bytes; }
-		public TextAsset(string p_text) : this(System.Text.Encoding.UTF8.GetBytes(p_text)) { }
 
 		public byte[] bytes { get { return m_Bytes; } }
-		public string text { get { return System.Text.Encoding.UTF8.GetString(m_Bytes); } }
 	}
 
 	public class YieldInstruction { }

@@ -43,11 +43,6 @@ namespace UnityEngine
 			return (T)Cloner.Clone(p_original, null, false, false);
 		}
 
-		public static T Instantiate<T>(T p_original, Transform p_parent) where T : Object
-		{
-			return (T)Cloner.Clone(p_original, p_parent, true, false);
-		}
-
 		public static T Instantiate<T>(T p_original, Transform p_parent, bool p_worldPositionStays) where T : Object
 		{
 			return (T)Cloner.Clone(p_original, p_parent, true, p_worldPositionStays);

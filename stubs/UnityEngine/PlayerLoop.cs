@@ -174,7 +174,7 @@ namespace UnityEngine
 				// Unity stops coroutines when the object is deactivated; invokes on an object that is
 				// gone don't run either.
 				StopCoroutines(p_mb);
-				CancelInvokes(p_mb, null);
+				CancelInvokes(p_mb);
 			}
 			Send(p_mb, "OnDisable");
 		}
@@ -234,9 +234,9 @@ namespace UnityEngine
 			s_Invokes.Add(new PendingInvoke { m_Owner = p_mb, m_Method = p_method, m_Due = Time.s_Time + p_delay });
 		}
 
-		internal static void CancelInvokes(MonoBehaviour p_mb, string p_method)
+		internal static void CancelInvokes(MonoBehaviour p_mb)
 		{
-			s_Invokes.RemoveAll(i => ReferenceEquals(i.m_Owner, p_mb) && (p_method == null || i.m_Method == p_method));
+			s_Invokes.RemoveAll(i => ReferenceEquals(i.m_Owner, p_mb));
 		}
 
 		static void RunInvokes()
@@ -345,7 +345,7 @@ namespace UnityEngine
 					if (l_c is MonoBehaviour l_mb)
 					{
 						StopCoroutines(l_mb);
-						CancelInvokes(l_mb, null);
+						CancelInvokes(l_mb);
 						if (l_mb.m_Awoken) Send(l_mb, "OnDestroy");
 					}
 			Transform l_parent = p_go.transform.m_Parent;
@@ -368,7 +368,7 @@ namespace UnityEngine
 			{
 				if (l_mb.m_Running) Stop(l_mb, true);
 				StopCoroutines(l_mb);
-				CancelInvokes(l_mb, null);
+				CancelInvokes(l_mb);
 				if (l_mb.m_Awoken) Send(l_mb, "OnDestroy");
 				s_Behaviours.Remove(l_mb);
 			}

@@ -14,7 +14,6 @@ namespace UnityEngine
 
 		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
 
 		public override string ToString()
 		{
@@ -26,7 +25,6 @@ namespace UnityEngine
 	{
 		public float x, y;
 		public Vector2(float p_x, float p_y) { x = p_x; y = p_y; }
-		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
 		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y); }
 	}
 
@@ -34,7 +32,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float p_x, float p_y, float p_z) { x = p_x; y = p_y; z = p_z; }
-		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z); }
 	}
 
@@ -101,12 +98,8 @@ namespace UnityEngine
 		public static bool isDebugBuild { get { return true; } }
 
 		public static void Log(object p_message) { Console.Error.WriteLine(p_message); }
-		public static void Log(object p_message, Object p_context) { Log(p_message); }
 		public static void LogWarning(object p_message) { Console.Error.WriteLine("[warning] " + p_message); }
-		public static void LogWarning(object p_message, Object p_context) { LogWarning(p_message); }
 		public static void LogError(object p_message) { Console.Error.WriteLine("[error] " + p_message); }
-		public static void LogError(object p_message, Object p_context) { LogError(p_message); }
 		public static void LogException(Exception p_exception) { Console.Error.WriteLine("[exception] " + p_exception); }
-		public static void LogException(Exception p_exception, Object p_context) { LogException(p_exception); }
 	}
 }
