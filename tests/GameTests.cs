@@ -88,6 +88,12 @@ public class GameTests : SceneTest
 		Assert.StartsWith("== MainMenu ==", Screen());
 		Assert.False(GameController.Instance.m_timerSound.isPlaying);
 		Assert.Contains(Analytics.Sent, p_event => p_event.Key == "GameStats");
+
+		// The overlay quit while shown is hidden in the next game, and one tap shows it again
+		Tap("Play");
+		Assert.StartsWith("== Game / FormationEquipes ==", Screen());
+		Tap("Settings");
+		Assert.StartsWith("== Game / FormationEquipes / Settings ==", Screen());
 	}
 
 	[Fact]

@@ -102,7 +102,7 @@ namespace UnityEngine
 		public static ScriptableObject CreateInstance(Type p_type) { return (ScriptableObject)Activator.CreateInstance(p_type, true); }
 	}
 
-	/// Keeps its parameters and prints what it is told: "[anim] <object>: Trigger Idle".
+	/// Keeps its parameters while its object is active, and prints what it is told: "[anim] <object>: Trigger Idle".
 	public class Animator : Behaviour
 	{
 		static readonly Dictionary<int, string> s_Names = new Dictionary<int, string>();
@@ -143,6 +143,12 @@ namespace UnityEngine
 			Console.WriteLine("[anim] " + name + ": Bool " + NameOf(p_id) + "=" + (p_value ? "true" : "false"));
 		}
 
+		/// Its bools and its last trigger; Triggers keeps the whole history.
+		internal void ClearParameters()
+		{
+			m_Bools.Clear();
+			LastTrigger = null;
+		}
 
 	}
 

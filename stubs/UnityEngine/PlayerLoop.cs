@@ -179,12 +179,14 @@ namespace UnityEngine
 			Send(p_mb, "OnDisable");
 		}
 
-		/// The object and its children, parents first.
+		/// The object and its children, parents first. An Animator that stops being active in the
+		/// hierarchy goes back to its default state, as Unity's does by default.
 		internal static void RefreshHierarchy(GameObject p_go)
 		{
 			if (s_InScene) return;
 			foreach (Component l_c in p_go.m_Components.ToArray())
 				if (l_c is MonoBehaviour l_mb) Refresh(l_mb);
+				else if (l_c is Animator l_animator && !p_go.activeInHierarchy) l_animator.ClearParameters();
 			foreach (Transform l_child in p_go.transform.m_Children.ToArray())
 				RefreshHierarchy(l_child.gameObject);
 		}
