@@ -61,6 +61,7 @@ public class Boutique : MonoBehaviour {
         if(Singleton<S_Purchaser>.Instance)
         {
             Singleton<S_Purchaser>.Instance.m_onInitializedDelegate -= HandleOnInitializedDelegate;
+            Singleton<S_Purchaser>.Instance.m_onItemBuyedDelegate -= HandleOnItemBuyedDelegate;
         }
 
         // Unsubscribe to the IAP DelegatePopup event

@@ -126,15 +126,15 @@ public class FBController : Singleton<FBController>
         {
             if (!String.IsNullOrEmpty(result.Error))
             {
-                Trace.TLogError(gameObject, k_tag, "Error : ", result.Error);
+                Trace.TLogError(gameObject, k_tag, "Error : {0}", result.Error);
             }
             else if (result.Cancelled)
             {
-                Trace.TLogWarning(gameObject, k_tag, "Cancelled : ", result.RawResult);
+                Trace.TLogWarning(gameObject, k_tag, "Cancelled : {0}", result.RawResult);
             }
             else if (!String.IsNullOrEmpty(result.RawResult))
             {
-                Trace.TLog(gameObject, k_tag, "Success : ", result.RawResult);
+                Trace.TLog(gameObject, k_tag, "Success : {0}", result.RawResult);
             }
             else
             {

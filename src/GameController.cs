@@ -182,8 +182,7 @@ public class GameController : Singleton<GameController>
     {
         get
         {
-            // Throws if PickDeckCards found too few cards, because m_Cards is then null or still
-            // holds the previous deck.
+            // Throws if PickDeckCards found no card at all, because m_Cards is then empty.
             return m_Cards[m_CurrentCardIndex];
         }
     }
@@ -714,8 +713,8 @@ public class GameController : Singleton<GameController>
             {
                 Trace.TLogError(k_tag, "Not enough Cards to play !!\n#############################");
             }
-            // Returns without building a deck, so m_Cards keeps its previous value or stays null.
-            return;
+            // The deck is then built from every card there is.
+            numberOfCards = validCards.Count;
         }
         if (Debug.isDebugBuild)
         {

@@ -95,13 +95,19 @@ public static class GameVersionSelector
             case SystemLanguage.Polish:
                 return "PL";
             case SystemLanguage.Czech:
-                return "CZ";
+                if(SolraRix.Singleton<GameController>.Instance.m_GameMode == GameMode.Family)
+                    return "CZ";
+                else
+                    return "FR";
             case SystemLanguage.Dutch:
                 return "NL";
             case SystemLanguage.English:
                 return "GB";
             case SystemLanguage.German:
-                return "DE";
+                if(SolraRix.Singleton<GameController>.Instance.m_GameMode == GameMode.Family)
+                    return "DE";
+                else
+                    return "FR";
             case SystemLanguage.Spanish:
                 return "ES";
 			// Catalan speakers share the ES edition. Their column is swapped in

@@ -388,13 +388,13 @@ public class S_Locate : Singleton<S_Locate>
                 return;
             }
 
-            // Default FontPack
-            fontPack = FontPackManager.FromTag(LocalisationConfig.m_defaultLanguage);
+            // FontPack of the chosen language
+            fontPack = FontPackManager.FromTag(lang.Alpha2);
             if(fontPack == null)
             {
                 if (Debug.isDebugBuild)
                 {
-                    Trace.TLogError(gameObject, k_tag, "Unable to Create Locate settings. No FontPack found for default language '{0}'. (Please create one in PRIDEREL/Assets/Create/[PRIDEREL] FontPack)", LocalisationConfig.m_defaultLanguage);
+                    Trace.TLogError(gameObject, k_tag, "Unable to Create Locate settings. No FontPack found for language '{0}'. (Please create one in PRIDEREL/Assets/Create/[PRIDEREL] FontPack)", lang.Alpha2);
                 }
                 return;
             }

@@ -74,6 +74,23 @@ public class GameTests : SceneTest
 	}
 
 	[Fact]
+	public void TooFewUnlockedCardsAreAllDealt()
+	{
+		// Only the first ten cards of the free pack stay in it
+		List<TUp_CardsRow> l_moved = TUp_Cards.Instance.Rows.Where(p_row => p_row._Pack == "Pack1").Skip(10).ToList();
+		l_moved.ForEach(p_row => p_row._Pack = "Pack2");
+		try
+		{
+			StartFirstTurn();
+			Assert.Contains("CardsLeft: 10", Screen());
+		}
+		finally
+		{
+			l_moved.ForEach(p_row => p_row._Pack = "Pack1");
+		}
+	}
+
+	[Fact]
 	public void SettingsShowAndHideAndQuitReturnsToTheMainMenu()
 	{
 		StartFirstTurn();

@@ -82,6 +82,19 @@ public class LibraryTests : SceneTest
 		PlayerLoop.Run(2.5f, 0.1f);
 		Assert.Same(l_spark, l_pool.GetObject());
 		Assert.Null(l_pool.GetObject());
+
+		// Recycled by hand and handed out again: only its new lifetime counts
+		l_pool.Recycle(l_spark);
+		PlayerLoop.Run(1f, 0.1f);
+		Assert.Same(l_spark, l_pool.GetObject());
+		l_spark.SetActive(true);
+		PlayerLoop.Run(1.5f, 0.1f);
+		Assert.True(l_spark.activeSelf);
+
+		// Cleared, then created again without a lifetime
+		l_pool.ClearPool();
+		l_pool.CreatePool(new GameObject("Spark"), 0f, 1, l_holder, false);
+		Assert.NotNull(l_pool.GetObject());
 	}
 
 	// ---- IO ----

@@ -31,6 +31,12 @@ public class LocaleTests : SceneTest
 		SetSystemCulture("fr-FR");
 		Start();
 		Assert.Contains("Flag: [Flag_GB-en]", Screen());
+
+		// A system language with another alphabet gets its own font pack
+		File.Delete(Path.Combine(m_dataPath, "locate"));
+		SetSystemCulture("el-GR");
+		Start();
+		Assert.Equal("Greek", S_Locate.Instance.CurrentFontPack.Name);
 	}
 
 	[Theory]
@@ -56,6 +62,8 @@ public class LocaleTests : SceneTest
 	[Theory]
 	[InlineData(GameMode.Party, "it-IT", "FR-fr")]      // IT only in Family
 	[InlineData(GameMode.Family, "it-IT", "IT-it")]
+	[InlineData(GameMode.Classic, "de-DE", "FR-fr")]   // DE and CZ only in Family
+	[InlineData(GameMode.Party, "cs-CZ", "FR-fr")]
 	[InlineData(GameMode.Party, "fr-CA", "FR-fr")]     // CA only in Classic
 	[InlineData(GameMode.Classic, "fr-CA", "CA-fr")]
 	[InlineData(GameMode.Party, "en-US", "GB-en")]     // no edition: the system language's

@@ -41,6 +41,11 @@ public class StoreTests : SceneTest
 		Assert.DoesNotContain("Title: Pack 2", l_after);
 		Assert.Contains("[Pack_FR-fr_2_Locked]", l_after);
 		Assert.False(IsSaved("FR-fr", 2));
+
+		// A store shown again listens once to the purchases
+		Tap("Home");
+		Tap("Store");
+		Assert.Single(S_Purchaser.Instance.m_onItemBuyedDelegate.GetInvocationList(), p_handler => p_handler.Target is Boutique);
 	}
 
 	[Fact]

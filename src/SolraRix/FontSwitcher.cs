@@ -187,7 +187,7 @@ namespace SolraRix
 
          string lTranslationResult = null;
 
-         if (m_dataBase == null) lTranslationResult = p_stringID;
+         if (m_dataBase == null) lTranslationResult = m_stringID;
          else
          {
             if (string.IsNullOrEmpty(m_stringID))

@@ -37,13 +37,12 @@ namespace SolraRix
 
             // prepare
             BinaryFormatter myBinaryFormatter = new BinaryFormatter();
-            FileStream myFileStreamP = File.Create(p_path + "/" + p_filename);
-
-            // serialize
-            myBinaryFormatter.Serialize(myFileStreamP, p_objToSerialize);
-
-            // close file
-            myFileStreamP.Close();
+            // The file is closed even when the object can't be serialized.
+            using (FileStream myFileStreamP = File.Create(p_path + "/" + p_filename))
+            {
+               // serialize
+               myBinaryFormatter.Serialize(myFileStreamP, p_objToSerialize);
+            }
          }
          catch (Exception e)
          {

@@ -128,8 +128,10 @@ namespace SolraRix
                     if (delay > 0)
                         yield return new WaitForSeconds(delay);
 
-                    // Now we can recycle the object
-                    Recycle(arObj.m_obj);
+                    // Now we can recycle the object, unless it was recycled and handed out again
+                    // meanwhile: its newer entry is then still waiting.
+                    if (!m_autoRecycleList.Exists(p_entry => p_entry.m_obj == arObj.m_obj))
+                        Recycle(arObj.m_obj);
                 }
                 else
                 {
@@ -244,7 +246,7 @@ namespace SolraRix
             {
                 if (m_objectPool != null && m_objectToPool != null)
                 {
-                    Trace.TLog(gameObject, k_tag, "Object Pool Type : {0} count {1}/{2}", m_objectToPool.GetType(), m_objectPool.Count, m_poolSize);
+                    Trace.TLog(gameObject, k_tag, "Object Pool Type : {0} count {1}/{2}", m_objectToPool.name, m_objectPool.Count, m_poolSize);
                 }
                 else
                 {
@@ -263,7 +265,7 @@ namespace SolraRix
         {
             if (Debug.isDebugBuild)
             {
-                Trace.TLog(gameObject, k_tag, "Cleaning the Pool for {0}", m_objectToPool.name);
+                Trace.TLog(gameObject, k_tag, "Cleaning the Pool for {0}", m_objectToPool != null ? m_objectToPool.name : "Null");
             }
 
             // Clear Pool
@@ -298,6 +300,7 @@ namespace SolraRix
                     StopCoroutine(m_autoRecycleCoroutine);
                     m_autoRecycleCoroutine = null;
                 }
+                m_isAutoRecycle = false;
             }
         }
 
