@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UECString = System.String;
 using SolraRix;
 //---------------------------------------------------------
 public class CardsPackManager : Singleton< CardsPackManager >
@@ -75,14 +74,14 @@ public class CardsPackManager : Singleton< CardsPackManager >
     /// </summary>
     /// <param name="p_country"> Code du pays sur deux lettres : FR, ES, US... </param>
     /// <param name="p_language"> Code du langage sur deux lettres : fr, es, en... </param>
-    public List<CardsPack> GetAllCardsPackByCountryAndLanguage(UECString p_country, UECString p_language)
+    public List<CardsPack> GetAllCardsPackByCountryAndLanguage(string p_country, string p_language)
     {
         // The country ID has the form "FR-fr". The match against it ignores case.
         return GetAllCardsPackByCountryID(string.Format("{0}-{1}", p_country, p_language));
     }
     
     //---------------------------------------------------------
-    public UECString[] GetUnlockedCardsPackByCountryAndLanguage(UECString p_country, UECString p_language)
+    public string[] GetUnlockedCardsPackByCountryAndLanguage(string p_country, string p_language)
     {
         return GetUnlockedCardsPackByCountryID(string.Format("{0}-{1}", p_country, p_language));
     }
@@ -112,9 +111,9 @@ public class CardsPackManager : Singleton< CardsPackManager >
     /// <summary>
     /// Retourne tous les packs du pays et de la langue demandé auquels on a accès
     /// </summary>
-    private UECString[] GetUnlockedCardsPackByCountryID(string p_countryID)
+    private string[] GetUnlockedCardsPackByCountryID(string p_countryID)
     {
-        List< UECString > l_unlockedCardsPackForSpecificCountry = new List< UECString >();
+        List< string > l_unlockedCardsPackForSpecificCountry = new List< string >();
 
         foreach(CardsPackData l_cardsPackData in m_AvailableCardsPacksData)
         {
@@ -152,17 +151,17 @@ public class CardsPackManager : Singleton< CardsPackManager >
     }
 
     //---------------------------------------------------------
-    public UECString GetStringPriceStore(CardsPack p_cardPack)
+    public string GetStringPriceStore(CardsPack p_cardPack)
     {
         if( p_cardPack == null )
         {
-            return UECString.Empty;
+            return string.Empty;
         }
 
         IAPObject l_products = S_Purchaser.Instance.GetUpdatedIAP( p_cardPack.UnityIAPID );
         
         // Returns an empty string when the product is unknown or the store gives nothing for it.
-        return(null!=l_products) ? l_products.priceString : UECString.Empty;
+        return(null!=l_products) ? l_products.priceString : string.Empty;
     }
     
     //---------------------------------------------------------
