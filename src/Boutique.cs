@@ -18,50 +18,50 @@ public class Boutique : MonoBehaviour {
     private void OnEnable()
     {
         // Make sure the Purchaser is Initialized
-        SetMode(Singleton<S_Purchaser>.Instance.IsInitialized() );
+        SetMode(S_Purchaser.Instance.IsInitialized() );
         m_IAPPopUpPanel.gameObject.SetActive(false);
 
         // Subscribe the OnInitializedDelegate, to update the UI
-        Singleton<S_Purchaser>.Instance.m_onInitializedDelegate += new S_Purchaser.OnInitializedDelegate(HandleOnInitializedDelegate);
+        S_Purchaser.Instance.m_onInitializedDelegate += HandleOnInitializedDelegate;
 
         // Subscribe the onItemBuyed delegate to hide the popup
-        Singleton<S_Purchaser>.Instance.m_onItemBuyedDelegate += new S_Purchaser.OnItemBuyedDelegate(HandleOnItemBuyedDelegate);
+        S_Purchaser.Instance.m_onItemBuyedDelegate += HandleOnItemBuyedDelegate;
 
         // If the purchaser is not initialized, well, request it !
-        if(!Singleton<S_Purchaser>.Instance.IsInitialized())
+        if(!S_Purchaser.Instance.IsInitialized())
         {
             // Completion is reported through m_onInitializedDelegate, which calls SetMode again.
-            Singleton<S_Purchaser>.Instance.InitializePurchasing();
+            S_Purchaser.Instance.InitializePurchasing();
         }
 
         // Handle Country changement
-        Singleton<S_Locate>.Instance.OnCountryChangedDelegate += new S_Locate.OnCountryChanged(HandleOnCountryChanged);
+        S_Locate.Instance.OnCountryChangedDelegate += HandleOnCountryChanged;
 
         // Handle pack addition
-        Singleton<CardsPackManager>.Instance.OnPackAddedDelegate += new CardsPackManager.OnPackAdded(HandleOnPackAdded);
+        CardsPackManager.Instance.OnPackAddedDelegate += HandleOnPackAdded;
 
         // Subscribe to the IAP DelegatePopup event
-        m_IAPPopUpPanel.OnClickToBuyHandleDelegate += new IAPPopUpPanel.OnClickToBuy(HandleOnClickToBuy);
+        m_IAPPopUpPanel.OnClickToBuyHandleDelegate += HandleOnClickToBuy;
     }
 
     private void OnDisable()
     {
         // Unsubscribe the country changed event
-        if(Singleton<S_Locate>.Instance)
+        if(S_Locate.Instance)
         {
-            Singleton<S_Locate>.Instance.OnCountryChangedDelegate -= HandleOnCountryChanged;
+            S_Locate.Instance.OnCountryChangedDelegate -= HandleOnCountryChanged;
         }
 
         // Unsubscribe the OnPackAddedDelegate
-        if(Singleton<CardsPackManager>.Instance)
+        if(CardsPackManager.Instance)
         {
-            Singleton<CardsPackManager>.Instance.OnPackAddedDelegate -= HandleOnPackAdded;
+            CardsPackManager.Instance.OnPackAddedDelegate -= HandleOnPackAdded;
         }
 
-        if(Singleton<S_Purchaser>.Instance)
+        if(S_Purchaser.Instance)
         {
-            Singleton<S_Purchaser>.Instance.m_onInitializedDelegate -= HandleOnInitializedDelegate;
-            Singleton<S_Purchaser>.Instance.m_onItemBuyedDelegate -= HandleOnItemBuyedDelegate;
+            S_Purchaser.Instance.m_onInitializedDelegate -= HandleOnInitializedDelegate;
+            S_Purchaser.Instance.m_onItemBuyedDelegate -= HandleOnItemBuyedDelegate;
         }
 
         // Unsubscribe to the IAP DelegatePopup event
@@ -73,7 +73,7 @@ public class Boutique : MonoBehaviour {
 
     private void HandleOnInitializedDelegate(bool p_Success, string p_FailureMessage)
     {
-        SetMode( Singleton<S_Purchaser>.Instance.IsInitialized() );
+        SetMode( S_Purchaser.Instance.IsInitialized() );
     }
 
     private void HandleOnPackAdded(CardsPack p_cardsPack)
@@ -90,7 +90,7 @@ public class Boutique : MonoBehaviour {
     {
         ClearContent();
         // Add packs linked to the current country and language 
-        Populate( Singleton<CardsPackManager>.Instance.GetAllCardsPackByCountryAndLanguage(Singleton<S_Locate>.Instance.CurrentCountry.Alpha2, Singleton<S_Locate>.Instance.CurrentLanguage.Alpha2));
+        Populate( CardsPackManager.Instance.GetAllCardsPackByCountryAndLanguage(S_Locate.Instance.CurrentCountry.Alpha2, S_Locate.Instance.CurrentLanguage.Alpha2));
     }
 
     private void ClearContent()
@@ -152,7 +152,7 @@ public class Boutique : MonoBehaviour {
             PackButton packButtonScript = packButton.GetComponent<PackButton>() ;
             // Each new button gets its own subscription. The buttons are destroyed on every
             // refresh, which drops those subscriptions with them.
-            packButtonScript.OnClickOnPackDelegate += new PackButton.OnClickOnPack(HandleOnClickOnPack);
+            packButtonScript.OnClickOnPackDelegate += HandleOnClickOnPack;
 
             packButtonScript.SetCardsPack(cardsPack);
 

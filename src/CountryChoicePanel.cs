@@ -27,19 +27,19 @@ public class CountryChoicePanel : MonoBehaviour
 	private void OnEnable()
 	{
         // Retrieve current index from game CountryCode / Language
-        m_currentIndex = Mathf.Max(0, FindIndexForCountryAndLanguage(Singleton<S_Locate>.Instance.CurrentCountry.Alpha2, Singleton<S_Locate>.Instance.CurrentLanguage.Alpha2));
+        m_currentIndex = Mathf.Max(0, FindIndexForCountryAndLanguage(S_Locate.Instance.CurrentCountry.Alpha2, S_Locate.Instance.CurrentLanguage.Alpha2));
         UpdateUI();
 
         // Register an event to monitor country changed
-        Singleton<S_Locate>.Instance.OnCountryChangedDelegate += new S_Locate.OnCountryChanged(HandleOnCountryChanged);
+        S_Locate.Instance.OnCountryChangedDelegate += HandleOnCountryChanged;
 	}
 
     private void OnDisable()
     {
         // Unregister the event that monitor country changed
-        if (Singleton<S_Locate>.Instance)
+        if (S_Locate.Instance)
         {
-            Singleton<S_Locate>.Instance.OnCountryChangedDelegate -= HandleOnCountryChanged;
+            S_Locate.Instance.OnCountryChangedDelegate -= HandleOnCountryChanged;
         }
     }
 
@@ -69,12 +69,12 @@ public class CountryChoicePanel : MonoBehaviour
 
     void UpdateLocalization()
     {
-        Singleton<S_Locate>.Instance.SetCurrentCountryAndLanguage(m_CountryFlagArray[m_currentIndex].CountryCode, m_CountryFlagArray[m_currentIndex].LanguageCode);
+        S_Locate.Instance.SetCurrentCountryAndLanguage(m_CountryFlagArray[m_currentIndex].CountryCode, m_CountryFlagArray[m_currentIndex].LanguageCode);
     }
 
     void HandleOnCountryChanged(ISO3166Country p_country)
     {
-        int t_index = FindIndexForCountryAndLanguage(p_country.Alpha2, Singleton<S_Locate>.Instance.CurrentLanguage.Alpha2);
+        int t_index = FindIndexForCountryAndLanguage(p_country.Alpha2, S_Locate.Instance.CurrentLanguage.Alpha2);
         // If the new pair is not in the array, the previous flag stays shown.
         if(t_index >= 0)
         {

@@ -100,10 +100,10 @@ public class FBController : Singleton<FBController>
     {
         // All four share values are looked up again for the current country on every share. The
         // field defaults are overwritten before use.
-        shareLink = m_dataBase.GetString("URL_FacebookShareLink", Singleton<S_Locate>.Instance.CurrentCountry.Alpha2);
-        shareTitle = m_dataBase.GetString("TXT_FacebookTitle", Singleton<S_Locate>.Instance.CurrentCountry.Alpha2);
-        shareDescription = m_dataBase.GetString("TXT_FacebookDescription", Singleton<S_Locate>.Instance.CurrentCountry.Alpha2);
-        shareImage = m_dataBase.GetString("URL_FacebookShareImage", Singleton<S_Locate>.Instance.CurrentCountry.Alpha2);
+        shareLink = m_dataBase.GetString("URL_FacebookShareLink", S_Locate.Instance.CurrentCountry.Alpha2);
+        shareTitle = m_dataBase.GetString("TXT_FacebookTitle", S_Locate.Instance.CurrentCountry.Alpha2);
+        shareDescription = m_dataBase.GetString("TXT_FacebookDescription", S_Locate.Instance.CurrentCountry.Alpha2);
+        shareImage = m_dataBase.GetString("URL_FacebookShareImage", S_Locate.Instance.CurrentCountry.Alpha2);
         if (Debug.isDebugBuild)
         {
             Trace.TLog(gameObject, k_tag, "ShareLink (ShareDialogMode = {0})", FB.Mobile.ShareDialogMode);

@@ -57,7 +57,7 @@ public static class GameVersionSelector
 
         // CA is offered only in Classic mode, and IT, CZ and DE only in Family mode. In the other
         // mode those countries fall through to the system-language switch below.
-        if(SolraRix.Singleton<GameController>.Instance.m_GameMode == GameMode.Classic)
+        if(GameController.Instance.m_GameMode == GameMode.Classic)
         {
             if (string.Equals(p_CountryAlpha2, "CA"))
             {
@@ -65,7 +65,7 @@ public static class GameVersionSelector
                 return p_CountryAlpha2;
             }
         } 
-        else if(SolraRix.Singleton<GameController>.Instance.m_GameMode == GameMode.Family)
+        else if(GameController.Instance.m_GameMode == GameMode.Family)
         {
             if (string.Equals(p_CountryAlpha2, "IT"))
             {
@@ -95,7 +95,7 @@ public static class GameVersionSelector
             case SystemLanguage.Polish:
                 return "PL";
             case SystemLanguage.Czech:
-                if(SolraRix.Singleton<GameController>.Instance.m_GameMode == GameMode.Family)
+                if(GameController.Instance.m_GameMode == GameMode.Family)
                     return "CZ";
                 else
                     return "FR";
@@ -104,7 +104,7 @@ public static class GameVersionSelector
             case SystemLanguage.English:
                 return "GB";
             case SystemLanguage.German:
-                if(SolraRix.Singleton<GameController>.Instance.m_GameMode == GameMode.Family)
+                if(GameController.Instance.m_GameMode == GameMode.Family)
                     return "DE";
                 else
                     return "FR";
@@ -117,7 +117,7 @@ public static class GameVersionSelector
             case SystemLanguage.Italian:
                 // The IT edition exists only in Family mode, so Italian in Classic mode drops to
                 // the FR default.
-                if(SolraRix.Singleton<GameController>.Instance.m_GameMode == GameMode.Family)
+                if(GameController.Instance.m_GameMode == GameMode.Family)
                     return "IT";
                 else
                     return "FR";
@@ -135,7 +135,7 @@ public static class GameVersionSelector
     {
         // This is a substring replace, so every "ES" in the name is rewritten. For example,
         // "TXT_ES" becomes "TXT_ES-ca" only while the current language is Catalan.
-        if(p_column.Contains("ES") && SolraRix.Singleton<S_Locate>.Instance.CurrentLanguage.Language == SystemLanguage.Catalan){
+        if(p_column.Contains("ES") && S_Locate.Instance.CurrentLanguage.Language == SystemLanguage.Catalan){
             return p_column.Replace("ES", "ES-ca");
         }
 

@@ -30,14 +30,14 @@ public class IAPPopUpPanel : MonoBehaviour
 
         // Title, picture and price come from the purchaser's IAP data for the pack, not from the
         // pack itself.
-        m_IAPObject = Singleton<S_Purchaser>.Instance.GetUpdatedIAP(m_cardsPack.UnityIAPID);
+        m_IAPObject = S_Purchaser.Instance.GetUpdatedIAP(m_cardsPack.UnityIAPID);
 
         m_IAPImage.sprite = m_IAPObject.picture;
 
         m_IAPTitle.text = m_IAPObject.objectName;
         m_IAPDesc.text = m_IAPObject.description;
         // The result is formatted as "<localized Buy> (<store price>)".
-        m_IAPPrice.text = string.Format("{0} ({1})", m_db.GetString("TXT_Buy", Singleton<S_Locate>.Instance.CurrentCountry.Alpha2), m_IAPObject.priceString);
+        m_IAPPrice.text = string.Format("{0} ({1})", m_db.GetString("TXT_Buy", S_Locate.Instance.CurrentCountry.Alpha2), m_IAPObject.priceString);
 
         if(p_autoShow)
         {

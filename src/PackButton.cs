@@ -33,7 +33,7 @@ public class PackButton : MonoBehaviour {
         // from here.
         m_button.interactable = !t_available;
 
-        m_TxtPrice.text = Singleton<CardsPackManager>.Instance.GetStringPriceStore(m_cardsPack);
+        m_TxtPrice.text = CardsPackManager.Instance.GetStringPriceStore(m_cardsPack);
         m_PnlPrice.SetActive(!t_available);
     }
 

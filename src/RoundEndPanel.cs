@@ -33,9 +33,9 @@ public class RoundEndPanel : MonoBehaviour
 
     private void SetNextRoundUI()
     {
-        m_TopBarText.text = m_db.GetString("TXT_EndOfRound", Singleton<S_Locate>.Instance.CurrentCountry.Alpha2);
-        m_MancheTxt.text = string.Format(m_db.GetString("TXT_Round", Singleton<S_Locate>.Instance.CurrentCountry.Alpha2), GameController.Instance.CurrentRound);
-        m_FinDeManche.text = m_db.GetString("TXT_EndOfRound", Singleton<S_Locate>.Instance.CurrentCountry.Alpha2);
+        m_TopBarText.text = m_db.GetString("TXT_EndOfRound", S_Locate.Instance.CurrentCountry.Alpha2);
+        m_MancheTxt.text = string.Format(m_db.GetString("TXT_Round", S_Locate.Instance.CurrentCountry.Alpha2), GameController.Instance.CurrentRound);
+        m_FinDeManche.text = m_db.GetString("TXT_EndOfRound", S_Locate.Instance.CurrentCountry.Alpha2);
 
         m_EndGamePanel.SetActive(false);
         m_NextRoundPanel.SetActive(true);
@@ -43,7 +43,7 @@ public class RoundEndPanel : MonoBehaviour
 
     private void SetEndGameUI()
     {
-        m_TopBarText.text = m_db.GetString("TXT_EndOfGame", Singleton<S_Locate>.Instance.CurrentCountry.Alpha2);
+        m_TopBarText.text = m_db.GetString("TXT_EndOfGame", S_Locate.Instance.CurrentCountry.Alpha2);
         m_MancheTxt.text = m_TopBarText.text;
 
         bool t_team1Winning = GameController.Instance.IsTeamWinning(1);
@@ -52,12 +52,12 @@ public class RoundEndPanel : MonoBehaviour
         // Both teams counted as winning means a draw.
         if (t_team1Winning && t_team2Winning)
 		{
-            m_FinDeManche.text = m_db.GetString("TXT_DrawGame", Singleton<S_Locate>.Instance.CurrentCountry.Alpha2);
+            m_FinDeManche.text = m_db.GetString("TXT_DrawGame", S_Locate.Instance.CurrentCountry.Alpha2);
 		}
 		else
 		{
             // The team number (1 or 2) fills the {0} in the localized congratulation text.
-            m_FinDeManche.text = string.Format(m_db.GetString("TXT_Congrats", Singleton<S_Locate>.Instance.CurrentCountry.Alpha2), t_team1Winning ? 1 : 2);
+            m_FinDeManche.text = string.Format(m_db.GetString("TXT_Congrats", S_Locate.Instance.CurrentCountry.Alpha2), t_team1Winning ? 1 : 2);
 		}
 
 		m_NextRoundPanel.SetActive(false);
