@@ -58,6 +58,6 @@ public class AnalyticsEvent_BaseEvent
     public void SendEvent()
     {
         // The AnalyticsResult is not checked, so a rejected event goes unreported here.
-        UnityEngine.Analytics.AnalyticsResult l_result = UnityEngine.Analytics.Analytics.CustomEvent(m_EventName, m_Params);
+        UnityEngine.Analytics.Analytics.CustomEvent(m_EventName, m_Params);
     }
 }

@@ -60,8 +60,8 @@ public class CardsPackManager : Singleton< CardsPackManager >
     //---------------------------------------------------------
     private void OnDisable()
     {
-        // The bool cast checks that the purchaser object still exists, e.g. during shutdown.
-        if ((bool)S_Purchaser.Instance)
+        // The Unity null check skips the purchaser once it is destroyed, e.g. during shutdown.
+        if (S_Purchaser.Instance)
         {
             S_Purchaser.Instance.m_onInitializedDelegate -= HandleOnInitializedDelegate;
             S_Purchaser.Instance.m_onItemBuyedDelegate -= HandleOnItemBuyedDelegate;

@@ -291,7 +291,7 @@ public class GameController : Singleton<GameController>
                 if (OnTimerUpdateDelegate != null)
                 {
                     // The timer UI is refreshed at most once per whole second of elapsed time.
-                    int floorTime = (int)(UnityEngine.Mathf.Floor(m_ElapsedTime));
+                    int floorTime = (int)UnityEngine.Mathf.Floor(m_ElapsedTime);
                     if (floorTime > m_LastFloorTime)
                     {
                         m_LastFloorTime = floorTime;
@@ -309,7 +309,7 @@ public class GameController : Singleton<GameController>
         if(!m_timerSound.isPlaying && ((m_CurrentRoundDuration - m_ElapsedTime) <= 3f))
         {
             // fade in effect : sound starts at -3 seconds and stop at time's up.
-            m_timerSound.time = 3f - (m_CurrentRoundDuration - m_ElapsedTime); ;
+            m_timerSound.time = 3f - (m_CurrentRoundDuration - m_ElapsedTime);
             m_timerSound.Play();
         }
 

@@ -85,7 +85,7 @@ public class GameStatsController
     public void EndTurn()
     {
         // Must be called before TurnStatsValidate, which reads the TurnTime set here.
-        float l_turnTime = m_gameStats.EndTurn();
+        m_gameStats.EndTurn();
 
         if (Debug.isDebugBuild)
             SolraRix.Trace.TLog(k_tag, "Turn Ended");
@@ -101,9 +101,9 @@ public class GameStatsController
 
         // Create on turnstats 
         AE_TurnStats l_turnstats = new AE_TurnStats(
-            (long)m_gameStats.Rounds.Count,
-            (long)l_turnSeconds,
-            (long)m_gameStats.CountryCode);
+            m_gameStats.Rounds.Count,
+            l_turnSeconds,
+            m_gameStats.CountryCode);
 
         List<CardAnalytics> l_cardStats = m_gameStats.CurrentTurn.Cards;
 
@@ -144,9 +144,9 @@ public class GameStatsController
 
                 // Create New Event
                 l_turnstats = new AE_TurnStatsEx(
-                    (long)m_gameStats.Rounds.Count,
-                    (long)l_turnSeconds,
-                    (long)m_gameStats.CountryCode);
+                    m_gameStats.Rounds.Count,
+                    l_turnSeconds,
+                    m_gameStats.CountryCode);
 
                 // The card that did not fit is retried in the fresh event so that no card is lost.
                 if (!l_turnstats.AddCardPlayed(

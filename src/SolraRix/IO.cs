@@ -67,9 +67,7 @@ namespace SolraRix
       {
          MemoryStream lMyMemoryStreamP = new MemoryStream(p_bytes);
          BinaryFormatter lMyBinaryFormatter = new BinaryFormatter();
-         T result = default(T);
-         result = (T)lMyBinaryFormatter.Deserialize(lMyMemoryStreamP);
-         return result;
+         return (T)lMyBinaryFormatter.Deserialize(lMyMemoryStreamP);
       }
 
       /// <summary>
@@ -93,9 +91,7 @@ namespace SolraRix
       {
          MemoryStream lMyMemoryStreamP = new MemoryStream(p_asset.bytes);
          BinaryFormatter lMyBinaryFormatter = new BinaryFormatter();
-         T result = default(T);
-         result = (T)lMyBinaryFormatter.Deserialize(lMyMemoryStreamP);
-         return result;
+         return (T)lMyBinaryFormatter.Deserialize(lMyMemoryStreamP);
       }
 
       /// <summary>
@@ -183,13 +179,11 @@ namespace SolraRix
       /// <returns>The output result.</returns>
       public static byte[] SerializeObject<T>(T p_serializableObject)
       {
-         T lObject = p_serializableObject;
-
          System.Runtime.Serialization.IFormatter formatter = new BinaryFormatter();
          byte[] array;
          using (MemoryStream ms = new MemoryStream())
          {
-            formatter.Serialize(ms, lObject);
+            formatter.Serialize(ms, p_serializableObject);
             array = ms.ToArray();
          }
          return array;
