@@ -164,7 +164,7 @@ public class GameAnalytics
 
         // 0 is the code for an unknown country. CountryStringFromCountryCode turns it back into
         // "UNDEFINED".
-        return 0;
+        return (int)ECountryCodes.UNDEFINED;
     }
 
     //---------------------------------------------------------

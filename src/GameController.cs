@@ -256,7 +256,7 @@ public class GameController : Singleton<GameController>
     {
         // Forces a supported country first, then a language valid for that country. The language
         // check depends on the country chosen just before.
-        S_Locate.Instance.SetCurrentCountry(GameVersionSelector.GetSupportededVersion(S_Locate.Instance.CurrentCountry.Alpha2), true);
+        S_Locate.Instance.SetCurrentCountry(GameVersionSelector.GetSupportedVersion(S_Locate.Instance.CurrentCountry.Alpha2), true);
         if (!GameVersionSelector.IsLanguageSupportedForCountry(S_Locate.Instance.CurrentLanguage.Alpha2, S_Locate.Instance.CurrentCountry.Alpha2))
         {
             S_Locate.Instance.SetCurrentLanguage(GameVersionSelector.GetValidLanguageForCountry(S_Locate.Instance.CurrentCountry.Alpha2), true);

@@ -15,7 +15,7 @@ public static class GameVersionSelector
     /// Gets the supported version for a country.
     /// </summary>
     /// <returns>The country code of the supported version.</returns>
-    public static string GetSupportededVersion(string p_CountryAlpha2)
+    public static string GetSupportedVersion(string p_CountryAlpha2)
     {
         //If user country is in the list, then display the corresponding version --> stay the current country.
         

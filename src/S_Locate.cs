@@ -366,24 +366,24 @@ public class S_Locate : Singleton<S_Locate>
             }
 
             // Country
-            string countryFR = Locate.CurrentLocaleCountryCode();
-			if (countryFR == null)
+            string countryAlpha2 = Locate.CurrentLocaleCountryCode();
+			if (countryAlpha2 == null)
 			{
 				if (Debug.isDebugBuild)
 				{
 					Trace.TLogWarning(gameObject, k_tag, "Unable to determine current Country Code, maybe this plateform is not supported for 'Locate'. Set the default country to 'FR'.");
 				}
                 // Fallback when the platform gives no locale country.
-                countryFR = "FR";
+                countryAlpha2 = "FR";
             }
 
             // Make sure country is supported
-            country = ISO3166.FromAlpha2(countryFR);
+            country = ISO3166.FromAlpha2(countryAlpha2);
             if (country == null)
             {
                 if (Debug.isDebugBuild)
                 {
-                    Trace.TLogError(gameObject, k_tag, "Unable to Create Locate settings. The default country '{0}' is not supported.", countryFR);
+                    Trace.TLogError(gameObject, k_tag, "Unable to Create Locate settings. The default country '{0}' is not supported.", countryAlpha2);
                 }
                 return;
             }

@@ -179,10 +179,10 @@ namespace SolraRix
          SwitchAlphabet(p_fontPack ? p_fontPack.Suffix : null);
       }
 
-      public void UpdateText(string p_stringID = null, string p_colIP = null, params string[] p_params)
+      public void UpdateText(string p_stringID = null, string p_colID = null, params string[] p_params)
       {
          if (!string.IsNullOrEmpty(p_stringID)) m_stringID = p_stringID;
-         if (!string.IsNullOrEmpty(p_colIP)) m_columnID = p_colIP;
+         if (!string.IsNullOrEmpty(p_colID)) m_columnID = p_colID;
          if (p_params != null && p_params.Length > 0) m_params = p_params;
 
          string lTranslationResult = null;
