@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.Analytics;
 using Xunit;
 
-/// <summary>Analytics (job 8), biographies (6), texts and fonts (12) and the data lookups (13).</summary>
+/// <summary>Analytics, biographies, texts and fonts, and the data lookups.</summary>
 public class DataTests : SceneTest
 {
 	/// <summary>A database whose strings tell which row and column were asked, for FontSwitcher.</summary>

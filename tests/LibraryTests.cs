@@ -4,7 +4,7 @@ using SolraRix;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The library parts: ObjectPool (job 14) and IO (15).</summary>
+/// <summary>The library parts: ObjectPool and IO.</summary>
 public class LibraryTests : SceneTest
 {
 	// ---- ObjectPool ----

@@ -7,7 +7,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The store (job 7), the top bar (11), the store content's top offset (16) and the share button (9).</summary>
+/// <summary>The store, the top bar, the store content's top offset and the share button.</summary>
 public class StoreTests : SceneTest
 {
 	const string k_packsFile = "CardsPack";
